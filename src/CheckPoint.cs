@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component with no behaviour of its own.
+/// </summary>
+public class CheckPoint : MonoBehaviour {
+
+
+	public CheckPoint()
+    {
+
+    }
+}

@@ -1,0 +1,56 @@
+using UnityEngine;
+
+public class skipButton : MonoBehaviour {
+
+    public GameObject TargetMissionPoint;
+    public GameObject[] MissionPoints;
+
+    /// <summary>
+    /// Only the first MissionPoint whose name contains "Running" is handled. If none matches,
+    /// nothing changes and the button stays visible.
+    /// </summary>
+    public void OnSkipMission()
+    {
+        MissionPoints = GameObject.FindGameObjectsWithTag("MissionPoint");
+
+        for(int i=0;i<MissionPoints.Length;i++)
+        {
+            if(MissionPoints[i].name.Contains("Running"))
+            {
+                TargetMissionPoint = MissionPoints[i];
+                if(TargetMissionPoint==null)
+                {
+                    Debug.LogError("targetmission is null");
+                }
+                // MissionNumber.i picks the task to finish: 1 completes a Task_LadderNode, 2 a
+                // Task_ReleasePeopleNode. The point must carry the matching component.
+                if(TargetMissionPoint.GetComponent<MissionNumber>().i==1)
+                {
+                    CarParkGameRule.single.followCamera.ChangeCameraByNameWithFade(CarParkGameRule.single.cameraList[CarParkGameRule.single.nowCameraIndex], 1.5f, 0);
+					TargetMissionPoint.GetComponent<Task_LadderNode>().MissionComplete();
+                    ClearPeople();
+                }
+                else if(TargetMissionPoint.GetComponent<MissionNumber>().i==2)
+                {
+                    CarParkGameRule.single.followCamera.ChangeCameraByNameWithFade(CarParkGameRule.single.cameraList[CarParkGameRule.single.nowCameraIndex], 1.5f, 0);
+					TargetMissionPoint.GetComponent<Task_ReleasePeopleNode>().MissionComplete();
+                    ClearPeople();
+                }
+                else
+                {
+                    Debug.LogError("Missoin is not current");
+                }
+                // Runs for unrecognised mission numbers too, so the button hides even when no task
+                // was completed.
+                milaTor.Widget.UITween.HideTween("SkipButton", true);
+                return;
+            }
+        }
+
+    }
+
+    private void ClearPeople()
+    {
+
+    }
+}
