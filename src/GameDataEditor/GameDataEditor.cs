@@ -2,6 +2,51 @@
 namespace GameDataEditor
 {
 #endif
+    public interface IGDEPropertyAge
+    {
+        int age { get; set; }
+    }
+
+    public interface IGDEPropertyComefrom
+    {
+        string comefrom { get; set; }
+    }
+
+    public interface IGDEPropertyHandl
+    {
+        float handl { get; set; }
+    }
+
+    public interface IGDEPropertyHandlAdd
+    {
+        float handlAdd { get; set; }
+    }
+
+    public interface IGDEPropertyHeadimage
+    {
+        string headimage { get; set; }
+    }
+
+    public interface IGDEPropertyIcon
+    {
+        string icon { get; set; }
+    }
+
+    public interface IGDEPropertyIsunlock
+    {
+        bool isunlock { get; set; }
+    }
+
+    public interface IGDEPropertyMaxLevel
+    {
+        int maxLevel { get; set; }
+    }
+
+    public interface IGDEPropertyNowLanLevel
+    {
+        int nowLanLevel { get; set; }
+    }
+
     public interface IGDEPropertyNowLevel
     {
         int nowLevel { get; set; }

@@ -1,0 +1,27 @@
+// Stand-in for UnityEngine.Behaviour: a component that can be enabled and disabled.
+// A plain stand-in written from its callers.
+namespace UnityEngine
+{
+	public class Behaviour : Component
+	{
+		internal bool isEnabled = true;
+
+		public bool enabled
+		{
+			get { return isEnabled; }
+			set
+			{
+				if (isEnabled == value)
+					return;
+				isEnabled = value;
+				MonoBehaviour mb = this as MonoBehaviour;
+				if (mb == null || !gameObject.inScene || !gameObject.activeInHierarchy)
+					return;
+				if (value)
+					EngineLoop.Wake(mb);
+				else
+					EngineLoop.Sleep(mb);
+			}
+		}
+	}
+}

@@ -1,0 +1,21 @@
+// Stand-in for UnityEngine.Color: a plain stand-in written from its callers.
+using System;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public struct Color
+	{
+		public float r;
+		public float g;
+		public float b;
+		public float a;
+
+		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+
+		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
+		public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
+		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
+		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
+	}
+}

@@ -1,0 +1,17 @@
+// Stand-in for UnityEngine.Gizmos (editor drawing): a plain stand-in written from its callers; it
+// draws nothing.
+namespace UnityEngine
+{
+	public static class Gizmos
+	{
+		public static Color color { get; set; }
+
+		public static void DrawCube(Vector3 center, Vector3 size)
+		{
+		}
+
+		public static void DrawLine(Vector3 from, Vector3 to)
+		{
+		}
+	}
+}
