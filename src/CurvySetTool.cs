@@ -218,6 +218,7 @@ public class CurvySetTool : MonoBehaviour
     {
         List<CurvySplineSegment> curvySplineSegmentsList_first = new List<CurvySplineSegment>();
         List<CurvySplineSegment> curvySplineSegmentsList_last = new List<CurvySplineSegment>();
+        this.gameObject.GetComponentsInChildren(curvySplineSegmentsList_first);
         for (int i = 0; i < curvySplineSegmentsList_first.Count; i++)
         {
             if (curvySplineSegmentsList_first[i].IsLastControlPoint)
@@ -228,6 +229,8 @@ public class CurvySetTool : MonoBehaviour
 
         for (int i = 0; i < curvySplineSegmentsList_last.Count; i++)
         {
+            if (curvySplineSegmentsList_last[i].GetComponent<TrafficPointInfo>() == null)
+                Debug.LogError("No TrafficPointInfo : " + curvySplineSegmentsList_last[i].transform.parent.name);
         }
 
     }

@@ -119,9 +119,8 @@ public class OilAddCanvas : SDKComponent
 
         float _oilPesent = OilAdder.GetSington().OilPesent();
 
-        // Unlike the gauge panel, this passes a rounded percentage (0–100) rather than a 0–1
-        // fraction.
-        PropertyDisplayer.Fill(oilStates, Mathf.RoundToInt(_oilPesent));
+        // Like the gauge panel, the rounded percentage (0–100) becomes a 0–1 fraction.
+        PropertyDisplayer.Fill(oilStates, Mathf.RoundToInt(_oilPesent) / 100f);
     }
 
     /// <summary>
@@ -156,10 +155,10 @@ public class OilAddCanvas : SDKComponent
         {
             PlayerPrefs.SetInt(OilAdder.GetSington().fullOilForSomeTimeFlag, 1);
             // The start time is stored as seconds: day-of-year × 86400 plus the seconds so far
-            // today, with the key name appended to the string. For example, day 10 at 01:00 gives
-            // 867600 followed by the key. The count resets when the year changes.
+            // today. For example, day 10 at 01:00 gives 867600. The count resets when the year
+            // changes.
             PlayerPrefs.SetString(OilAdder.GetSington().fullOil_SomeTime,
-                          (DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds).ToString() + OilAdder.GetSington().fullOil_SomeTime);
+                          (DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds).ToString());
         }
         DarkTonic.MasterAudio.MasterAudio.PlaySound("Buy");
         // Both purchase types also refill the tank to the user's MaxOil at once.

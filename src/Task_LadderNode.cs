@@ -133,8 +133,9 @@ public class Task_LadderNode : MissionNode {
 		DOVirtual.DelayedCall (wait, delegate {
 			info = obj.GetComponent<BusRoadInfo>();
 			// Each person hides itself on arrival; Update treats all hidden as boarding done.
+			int index = nowindex;
 			getInList[nowindex].WalkToTarget(info.list,1.5f,delegate {
-				gameObject.SetActive(false);
+				getInList[index].gameObject.SetActive(false);
 			});
 			// NextPeople reschedules itself every 1.5 s until the index runs past the list or
 			// reaches a null entry.
@@ -148,8 +149,9 @@ public class Task_LadderNode : MissionNode {
 		nowindex++;
 		if(nowindex < getInList.Count && getInList[nowindex] != null)
 		{
+			int index = nowindex;
 			getInList[nowindex].WalkToTarget(info.list,1.5f,delegate {
-				gameObject.SetActive(false);
+				getInList[index].gameObject.SetActive(false);
 			});
 			Invoke("NextPeople",nextPeopleTime);
 		}

@@ -254,12 +254,6 @@ public class Task_ThrowBoat: MissionNode
                 view[i].SetActive(false);
             }
         }
-        // Together with the identical check below, the default mode runs base.MissionComplete
-        // twice.
-        if ((int)ModeInfo.GetSington().nowModeType == (int)Mode.Default)
-        {
-            base.MissionComplete();
-        }
 
 
         if ((int)ModeInfo.GetSington().nowModeType == (int)Mode.Default)

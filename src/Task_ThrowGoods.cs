@@ -206,16 +206,14 @@ public class Task_ThrowGoods : MissionNode
         CarParkGameRule.single.userCar.isCanUse = true;
         //可以释放火箭炮
         CarParkGameRule.single.decreaseTime = true;
-        // Completion is scheduled for goodNumber seconds, but Throw's loop uses >= 0, so it drops
-        // goodNumber + 1 items and the last one spawns after completion; e.g. 3 gives 4 drops over
-        // about 4 s.
+        // Completion is scheduled for goodNumber seconds, matching Throw's one drop a second.
         Invoke("MissionComplete",goodNumber * 1);
     }
 
     IEnumerator Throw()
     {
         //开始掉落物品
-        while(goodNumber >= 0)
+        while(goodNumber > 0)
         {
             GameObject _good = Instantiate(goodPrefab[Random.Range(0, goodPrefab.Length)]);
             _good.transform.position = CarParkGameRule.single.userCar.gameObject.transform.position;

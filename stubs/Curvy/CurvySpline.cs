@@ -42,12 +42,14 @@ namespace FluffyUnderware.Curvy
 			return Add(points.Count > 0 ? points[points.Count - 1] : null, true);
 		}
 
-		// The new control point goes right after insertAfter (at the end when null), placed on it.
+		// The new control point goes right after insertAfter (at the end when null), placed halfway to
+		// the point that followed it (on insertAfter when none did).
 		public CurvySplineSegment Add(CurvySplineSegment insertAfter, bool refresh)
 		{
+			CurvySplineSegment next = insertAfter != null ? insertAfter.NextControlPoint : null;
 			GameObject go = new GameObject("CP");
 			go.transform.SetParent(transform);
-			go.transform.position = insertAfter != null ? insertAfter.Position : transform.position;
+			go.transform.position = insertAfter == null ? transform.position : next == null ? insertAfter.Position : (insertAfter.Position + next.Position) * 0.5f;
 			if (insertAfter != null) go.transform.SetSiblingIndex(insertAfter.transform.GetSiblingIndex() + 1);
 			return go.AddComponent<CurvySplineSegment>();
 		}

@@ -1,5 +1,5 @@
 // Stands in for the ad and billing services (ad network and app store); a plain stand-in written
-// from its callers: ads are always ready and finish at once, and the store answers unpaid.
+// from its callers: ads are ready and finish at once, and the store answers unpaid.
 using UnityEngine;
 
 public class SDKManager
@@ -9,6 +9,9 @@ public class SDKManager
 	// Test hook: while a test sets this true, the store answers every bill as paid. Nothing in the
 	// game or the host sets it.
 	public static bool paidForTests = false;
+
+	// Test hook: while a test sets this true, no rewarded ad is loaded (as on a device offline).
+	public static bool noRewardAdForTests = false;
 
 	public static SDKManager Instance()
 	{
@@ -24,7 +27,7 @@ public class SDKManager
 
 	public bool IsRewardAdReady()
 	{
-		return true;
+		return !noRewardAdForTests;
 	}
 
 	// The ad is watched to the end at once, and the button is told.

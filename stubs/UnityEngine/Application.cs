@@ -44,8 +44,10 @@ namespace UnityEngine
 			}
 		}
 
+		// There is no scene file to add; the load is only logged.
 		public static void LoadLevelAdditive(string name)
 		{
+			Debug.Log("Application: load level additive " + name);
 		}
 	}
 }
