@@ -132,10 +132,12 @@ public class Task_LadderNode : MissionNode {
 			wait = 1f;
 		DOVirtual.DelayedCall (wait, delegate {
 			info = obj.GetComponent<BusRoadInfo>();
-			// Each person hides itself on arrival; Update treats all hidden as boarding done.
+			// Each person hides itself on arrival and is aboard; Update treats all hidden as
+			// boarding done.
 			int index = nowindex;
 			getInList[nowindex].WalkToTarget(info.list,1.5f,delegate {
 				getInList[index].gameObject.SetActive(false);
+				BusContainer.GetSington().inbusPersons.Add(getInList[index]);
 			});
 			// NextPeople reschedules itself every 1.5 s until the index runs past the list or
 			// reaches a null entry.
@@ -152,6 +154,7 @@ public class Task_LadderNode : MissionNode {
 			int index = nowindex;
 			getInList[nowindex].WalkToTarget(info.list,1.5f,delegate {
 				getInList[index].gameObject.SetActive(false);
+				BusContainer.GetSington().inbusPersons.Add(getInList[index]);
 			});
 			Invoke("NextPeople",nextPeopleTime);
 		}

@@ -348,6 +348,7 @@ public class MissionTests : GameTest
 		Run(10, () => Done(task));
 		Assert.Equal("Task--Done > LandOnPad--Running... > Next", scene.Missions());
 		Assert.All(People(), p => Assert.True(p.isCompleteRoad && !p.gameObject.activeSelf));
+		Assert.Equal(2, BusContainer.GetSington().inbusPersons.Count);
 		Assert.False(MissionCamera);
 		Assert.True(scene.helicopter.isCanUse);
 		Run(1.5f);
