@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using CnControls;
 using UnityEngine;
 using UnityEngine.Events;
@@ -442,12 +441,7 @@ public class FlightFuelTests : GameTest
 		SDKManager.paidForTests = true;
 		try { canvas.OnRealMoneyBuy(); }
 		finally { SDKManager.paidForTests = false; }
-		var log = new StringWriter();
-		var console = Console.Out;
-		Console.SetOut(log);
-		try { EngineLoop.Run(5, Dt); }
-		finally { Console.SetOut(console); }
-		Assert.DoesNotContain("Error:", log.ToString());
+		Assert.DoesNotContain("Error:", Logged(() => EngineLoop.Run(5, Dt)));
 		Assert.Equal(100, Fuel);
 		Assert.False(OilAdder.GetSington().canDecreaseOil());
 	}

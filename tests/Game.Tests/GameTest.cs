@@ -15,6 +15,17 @@ public abstract class GameTest : IDisposable
 		PlayerPrefs.DeleteAll();
 	}
 
+	// Runs the action with the engine's log caught and returns what it printed (a script error
+	// the engine caught shows as an "Error:" line).
+	protected static string Logged(Action action)
+	{
+		TextWriter console = Console.Out;
+		var log = new StringWriter();
+		Console.SetOut(log);
+		try { action(); } finally { Console.SetOut(console); }
+		return log.ToString();
+	}
+
 	public void Dispose()
 	{
 		EngineLoop.Reset();

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using DarkTonic.MasterAudio;
 using UnityEngine;
@@ -12,7 +11,6 @@ using Jump = MissionNode.JumpType;
 public class MissionTests : GameTest
 {
 	const float Dt = 0.02f;
-	readonly StringWriter log = new StringWriter();
 	IngameScene scene;
 	HelicopterCtrl ctrl;
 	ParkArea pad;
@@ -23,17 +21,9 @@ public class MissionTests : GameTest
 	float Run(float seconds, Func<bool> done = null)
 	{
 		float t = 0;
-		Logged(() => { for (; t < seconds - Dt / 2 && (done == null || !done()); t += Dt) EngineLoop.Step(Dt); });
-		Assert.False(log.ToString().Contains("Error:"), log.ToString());
+		string log = Logged(() => { for (; t < seconds - Dt / 2 && (done == null || !done()); t += Dt) EngineLoop.Step(Dt); });
+		Assert.False(log.Contains("Error:"), log);
 		return t;
-	}
-
-	void Logged(Action action)
-	{
-		TextWriter console = Console.Out;
-		Console.SetOut(log);
-		action();
-		Console.SetOut(console);
 	}
 
 	// The level scene with the helicopter's hidden ladder, hook and water spray, the mission camera,
@@ -558,8 +548,7 @@ public class MissionTests : GameTest
 		var task = Ladder(1);
 		var skip = SkipButton(task, 3);
 		Run(0.1f);
-		Logged(skip.OnSkipMission);
-		Assert.Contains("Missoin is not current", log.ToString());
+		Assert.Contains("Missoin is not current", Logged(skip.OnSkipMission));
 		Assert.Equal("Task--Running...", task.name);
 	}
 

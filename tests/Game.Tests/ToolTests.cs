@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using FluffyUnderware.Curvy;
 using UnityEngine;
@@ -9,15 +8,6 @@ using Xunit;
 // The level and road tools (editor calls), run from their public methods on objects built in code.
 public class ToolTests : GameTest
 {
-	static string Logged(Action act)
-	{
-		TextWriter old = Console.Out;
-		StringWriter w = new StringWriter();
-		Console.SetOut(w);
-		try { act(); } finally { Console.SetOut(old); }
-		return w.ToString();
-	}
-
 	// One frame that must log no error.
 	static void Frame()
 	{

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using DarkTonic.MasterAudio;
 using UnityEngine;
@@ -15,12 +14,7 @@ public class WorldTests : GameTest
 	// Runs the engine loop; a script error the engine logged fails the test.
 	static void Run(float seconds, float dt = 0.02f)
 	{
-		var log = new StringWriter();
-		TextWriter old = Console.Out;
-		Console.SetOut(log);
-		try { EngineLoop.Run(seconds, dt); }
-		finally { Console.SetOut(old); }
-		Assert.DoesNotContain("Error:", log.ToString());
+		Assert.DoesNotContain("Error:", Logged(() => EngineLoop.Run(seconds, dt)));
 	}
 
 	static GameObject Obj(string name, Vector3 position, GameObject parent = null, int layer = 0)
