@@ -154,11 +154,11 @@ public class OilAddCanvas : SDKComponent
         else if (usdBuyOilRewardType == UsdBuyOilRewardType.FullOilForSomeTime)
         {
             PlayerPrefs.SetInt(OilAdder.GetSington().fullOilForSomeTimeFlag, 1);
-            // The start time is stored as seconds: day-of-year × 86400 plus the seconds so far
-            // today. For example, day 10 at 01:00 gives 867600. The count resets when the year
-            // changes.
+            // The end time, 24 hours on, is stored as seconds: day-of-year × 86400 plus the seconds
+            // so far today. For example, bought on day 10 at 01:00 it gives 954000. The count resets
+            // when the year changes.
             PlayerPrefs.SetString(OilAdder.GetSington().fullOil_SomeTime,
-                          (DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds).ToString());
+                          (DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds + 24 * 3600).ToString());
         }
         DarkTonic.MasterAudio.MasterAudio.PlaySound("Buy");
         // Both purchase types also refill the tank to the user's MaxOil at once.

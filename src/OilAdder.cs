@@ -10,7 +10,7 @@ public class OilAdder : SDKComponent
 
     public float remainAddoilTime;
 
-    private float lastLifeTime;
+    private double lastLifeTime;
 
     private float oneLifeWaitTime;
 
@@ -158,7 +158,8 @@ public class OilAdder : SDKComponent
              - (DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds);
             remainTime_someTime = diffTime;
             if (diffTime <= 0)
-            {          
+            {
+                PlayerPrefs.SetInt(fullOilForSomeTimeFlag, 0);
             }
         }
 

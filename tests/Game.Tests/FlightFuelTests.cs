@@ -330,12 +330,14 @@ public class FlightFuelTests : GameTest
 		PlayerPrefs.SetFloat("Oil_0_nowOil", fuel);
 		PlayerPrefs.SetInt("Oil_0fristStart_Oil", 1);
 		int now = (int)(DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds);
-		// The game keeps the target in a float: a multiple of 4 stays exact, a few seconds earlier.
-		PlayerPrefs.SetInt("Oil_0lastRemainTime_Oil", (now - secondsAgo) / 4 * 4);
+		PlayerPrefs.SetInt("Oil_0lastRemainTime_Oil", now - secondsAgo);
 		OilAdder.GetSington();
 		EngineLoop.Run(0.1f, Dt);
 		Assert.Equal(expected, Fuel);
 		Assert.InRange(PlayerPrefs.GetInt("Oil_0lastRemainTime_Oil") - now, 4, 6);
+		// The countdown runs to the saved target to the second (a float target is off by up to 1 s).
+		if (scene == "Garage" && expected < 100)
+			Assert.InRange(OilAdder.GetSington().remainAddoilTime - (100 - expected) * 5.4f, 4.35f, 5.45f);
 	}
 
 	[Theory]
@@ -431,9 +433,10 @@ public class FlightFuelTests : GameTest
 		Assert.True(canvas.watchADsMask.activeSelf && canvas.buyButtonMask.activeSelf && canvas.waitBuyButton.activeSelf);
 	}
 
-	// The purchase for a set time saves its start time where OilAdder reads it back each frame.
+	// The purchase for a set time saves its end time, 24 hours on, where OilAdder reads it back each
+	// frame; once it has passed, flying drains fuel again.
 	[Fact]
-	public void PaidTimedPurchaseFillsTheTankAndStopsTheDrain()
+	public void PaidTimedPurchaseFillsTheTankAndStopsTheDrainFor24Hours()
 	{
 		var s = Scene(flying: true, fuel: 30);
 		var canvas = OpenCanvas(s);
@@ -444,5 +447,11 @@ public class FlightFuelTests : GameTest
 		Assert.DoesNotContain("Error:", Logged(() => EngineLoop.Run(5, Dt)));
 		Assert.Equal(100, Fuel);
 		Assert.False(OilAdder.GetSington().canDecreaseOil());
+		Assert.StartsWith("23:59:5", OpenCanvas(s).remainTime_24Hour.text);
+		double now = DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds;
+		PlayerPrefs.SetString("Oil_0fullOil_SomeTime", (now - 1).ToString());
+		EngineLoop.Run(2, Dt);
+		Assert.Equal(0, PlayerPrefs.GetInt("Oil_0fullOilForSomeTimeFlag"));
+		Assert.True(Fuel < 100);
 	}
 }
