@@ -2,8 +2,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// In the free modes its child tasks run one after another, round and round: starting it restarts
-/// the first, and each finished one is closed and the next restarted. In level mode it is a plain
+/// In the free modes its child tasks run one after another: starting it restarts the first, and each
+/// finished one is closed and the next restarted, till the last is done. In level mode it is a plain
 /// node.
 /// </summary>
 public class CareerMissionNode : MissionNode
@@ -48,9 +48,9 @@ public class CareerMissionNode : MissionNode
 
 	void RestartChild(int index)
 	{
-		if (transform.childCount == 0)
+		if (index >= transform.childCount)
 			return;
-		MissionNode next = transform.GetChild(index % transform.childCount).GetComponent<MissionNode>();
+		MissionNode next = transform.GetChild(index).GetComponent<MissionNode>();
 		if (next != null)
 			next.MissionRestart();
 	}

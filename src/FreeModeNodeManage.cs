@@ -44,6 +44,8 @@ public class FreeModeNodeManage : MonoBehaviour {
         _checkPoint.transform.localScale = checkPointPrefab.transform.localScale;
         _checkPoint.MissionInit();
         _checkPoint.MissionStart();
+        if (NodeCalculate.GetInstance != null)
+            NodeCalculate.GetInstance.SumNode();
     }
 
     [ContextMenu("GetPositions")]

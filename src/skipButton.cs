@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class skipButton : MonoBehaviour {
@@ -49,8 +50,21 @@ public class skipButton : MonoBehaviour {
 
     }
 
+    /// <summary>
+    /// After a skip no one else comes out, the skipped task's people vanish and the ladder goes up.
+    /// </summary>
     private void ClearPeople()
     {
-
+        TargetMissionPoint.GetComponent<MissionNode>().CancelInvoke("NextPeople");
+        Task_LadderNode ladderNode = TargetMissionPoint.GetComponent<Task_LadderNode>();
+        List<DancePeople> people = ladderNode != null ? ladderNode.getInList : TargetMissionPoint.GetComponent<Task_ReleasePeopleNode>().getOutList;
+        for (int i = 0; i < people.Count; i++)
+        {
+            people[i].walkToTarget = false;
+            people[i].gameObject.SetActive(false);
+        }
+        HelicopterLadder ladder = CarParkGameRule.single.userCar.GetComponent<HelicopterCtrl>().ladder;
+        if (ladder.gameObject.activeSelf)
+            ladder.PlayUp();
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.MonoBehaviour: the game's scripts, with Invoke and StartCoroutine.
+// Stand-in for UnityEngine.MonoBehaviour: the game's scripts, with Invoke, CancelInvoke and StartCoroutine.
 // A plain stand-in written from its callers; EngineLoop calls the message methods.
 using System.Collections;
 
@@ -13,6 +13,11 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time)
 		{
 			EngineLoop.invokes.Add(new EngineLoop.Call { owner = this, method = methodName, due = Time.time + time });
+		}
+
+		public void CancelInvoke(string methodName)
+		{
+			EngineLoop.invokes.RemoveAll(c => c.owner == this && c.method == methodName);
 		}
 
 		// Runs the routine at once up to its first yield, as Unity does.

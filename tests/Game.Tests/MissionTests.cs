@@ -239,15 +239,12 @@ public class MissionTests : GameTest
 	public void CheckPoint_FlownThroughIsPickedUpOnceAndReplaced()
 	{
 		var manage = CheckPoints();
-		var counter = new GameObject("NodeCount").AddComponent<NodeCalculate>();
-		counter.showtext = IngameScene.Child(counter.gameObject, "Text", Vector3.zero).AddComponent<UnityEngine.UI.Text>();
 		var first = manage.GetComponentsInChildren<GuidePointNode>().Single();
 		Assert.Equal("CheckPoint--Running...", first.name);
 		Assert.True(first.view.activeSelf);
 		Run(0.2f);
 		Assert.Equal(1, Count("Eat(Clone)"));
 		Assert.Equal(new[] { "Checkpoint" }, MasterAudio.PlayedSounds);
-		Assert.Equal("1/0", counter.showtext.text);
 		Assert.Equal(60, ModeInfo.GetSington().oldCarPosition().z, 1);
 		Assert.False(first.view.activeSelf);
 		Run(0.5f);
@@ -528,18 +525,23 @@ public class MissionTests : GameTest
 	[Theory]
 	[InlineData(1)]
 	[InlineData(2)]
-	public void Skip_CompletesTheRunningRescueAndTurnsTheCameraBack(int number)
+	public void Skip_CompletesTheRunningRescueClearsItsPeopleAndTurnsTheCameraBack(int number)
 	{
-		MissionNode task = number == 1 ? Ladder(1) : Release(1);
+		MissionNode task = number == 1 ? Ladder(3) : Release(3);
 		var skip = SkipButton(task, number);
-		Run(3);
+		Run(4.2f);
 		Assert.True(MissionCamera);
+		Assert.True(ctrl.ladder.gameObject.activeSelf);
+		Assert.Contains(People(), p => p.walkToTarget);
 		skip.OnSkipMission();
 		Assert.True(Done(task));
 		Assert.False(MissionCamera);
 		Assert.False(skip.gameObject.activeSelf);
 		Run(10);
 		Assert.Equal("Task--Done > LandOnPad--Running... > Next", scene.Missions());
+		// No one else comes out and the ladder is up.
+		Assert.All(People(), p => Assert.False(p.walkToTarget || p.gameObject.activeSelf));
+		Assert.False(ctrl.ladder.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -567,6 +569,7 @@ public class MissionTests : GameTest
 		var boat = Node<Task_ThrowBoat>(career, "Boat");
 		boat.parkArea = Pad(new Vector3(0, 0, 40));
 		boat.peoplePositions = spots;
+		boat.goodPrefab = new[] { Prefab("Good", new Vector3(400, 0, 400)) };
 		Run(0.1f);
 		Assert.Equal("Career--Running...", career.name);
 		Assert.Equal("LandOnPad > Next", scene.Missions());
@@ -580,5 +583,10 @@ public class MissionTests : GameTest
 		Assert.True(boat.parkArea.gameObject.activeSelf);
 		Assert.Contains(boat.transform, scene.rule.ingameMission.mainTarget);
 		Assert.InRange(People().Length, 1, 4);
+		// The career ends after its last task.
+		scene.helicopter.transform.position = new Vector3(0, 2, 40);
+		Run(10, () => boat.isComplete);
+		Run(1);
+		Assert.True(boat.isComplete && !fire.isActive && !boat.isActive);
 	}
 }

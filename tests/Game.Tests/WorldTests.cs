@@ -102,13 +102,10 @@ public class WorldTests : GameTest
 		var counter = new GameObject("NodeCount").AddComponent<NodeCalculate>();
 		counter.showtext = counter.gameObject.AddComponent<Text>();
 		FreeCheckpoints(20, 60);
-		Run(0.1f);
-		Assert.Equal("0/0", counter.showtext.text);
-		counter.SumNode();
-		counter.SumNode();
-		Assert.Equal("0/2", counter.showtext.text);
-		Run(1.5f);
-		// The first checkpoint stands at the second-nearest spot; flying into it picks it up.
+		Run(1.6f);
+		Assert.Equal("0/1", counter.showtext.text);
+		// The first checkpoint stands at the second-nearest spot; flying into it picks it up, and
+		// the one spawned in its place is counted too.
 		MoveTo(rule, 0, 0.5f, 60);
 		Run(1f);
 		Assert.Equal("1/2", counter.showtext.text);
