@@ -51,6 +51,10 @@ public class AdditionResultReward : MonoBehaviour
                 // bonus side, but targetReward is 20.
                 targetReward = countValue * ratioValue * additionMulti;
             }
+            else
+            {
+                additionRewardResponse.pendingReward = countValue * ratioValue;
+            }
         }
         else
         {
@@ -127,7 +131,7 @@ public class AdditionResultReward : MonoBehaviour
             DOVirtual.DelayedCall(delayTime, () =>
             {
                 // In animated mode the multiplier is passed instead of targetReward, which is not
-                // computed in this mode.
+                // computed in this mode; it multiplies the reward ShowInfo handed on.
                 additionRewardResponse.CoinReward_AdditionMulti(additionMulti);
             });
         }

@@ -75,8 +75,11 @@ public class AutoRotation : MonoBehaviour
     {
         if (flag)
         {
-            // Starts from the current world rotation so re-enabling does not jump.
+            // Starts from the current world rotation so re-enabling does not jump; eulerAngles reads
+            // 0..360, so the angle is first taken within half a turn of the limits' middle.
             this.angle = this.transform.eulerAngles;
+            float value = VectorAxis.GetValue(angle, axis);
+            VectorAxis.SetValue(ref angle, axis, value - Mathf.RoundToInt((value - (limit.x + limit.y) / 2) / 360) * 360);
             this.ClampAngle();
             this.nowAngle = this.angle;
         }

@@ -94,7 +94,8 @@ public class CurvySplineFenceMaker : CurvySplineMeshMaker
             }
             else
             {
-                sourceVerticles[i] = this.targetCurvySpline.transform.InverseTransformPoint(this.targetCurvySpline.ControlPoints[index % splineCount].Position) + HeighOffset;
+                // HeighOffset is a world direction, so it is added before turning into local space.
+                sourceVerticles[i] = this.targetCurvySpline.transform.InverseTransformPoint(this.targetCurvySpline.ControlPoints[index % splineCount].Position + HeighOffset);
             }
 
             if (i == 0)

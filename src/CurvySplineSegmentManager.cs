@@ -103,15 +103,15 @@ public class CurvySplineSegmentManager : MonoBehaviour {
             distance = Vector3.Distance(targetCurvySpline.ControlPoints[i + 1].Position, targetCurvySpline.ControlPoints[i].Position);
             if (distance >= 1.5f * this.maxDistance)
             {
-                // The new point sits at i + 1, so the loop next measures from it to the old next
-                // point and keeps splitting long gaps.
+                // The new point sits at i + 1 and the old next point at i + 2, so the loop next
+                // measures from it to the old next point and keeps splitting long gaps.
                 CurvySplineSegment segment = targetCurvySpline.Add(targetCurvySpline.ControlPoints[i], true);
 
                 if (distance < 2 * this.maxDistance)
                 {
                     // Gaps from 1.5× up to 2× are halved; longer gaps get a point exactly
                     // maxDistance from point i.
-                    segment.Position = (targetCurvySpline.ControlPoints[i + 1].Position + targetCurvySpline.ControlPoints[i].Position) / 2;
+                    segment.Position = (targetCurvySpline.ControlPoints[i + 2].Position + targetCurvySpline.ControlPoints[i].Position) / 2;
                 }
                 else
                 {

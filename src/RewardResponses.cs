@@ -3,7 +3,7 @@ using UnityEngine;
 // Pays the coins of a result panel.
 public class RewardResponses : MonoBehaviour
 {
-	// The run's reward waiting to be multiplied, set by the result panel.
+	// The run's reward waiting to be multiplied, set by AdditionResultReward.ShowInfo in animated mode.
 	public int pendingReward;
 
 	public void CoinReward (int amount)

@@ -410,7 +410,6 @@ public class ModesShopDataTests : GameTest, IDisposable
 		AdditionResultReward r = Reward();
 		r.showRewardNumberAnim = anim;
 		r.additionMulti = multi;
-		r.additionRewardResponse.pendingReward = 20;
 		EngineLoop.Step(0.02f);
 		r.ShowInfo(ResultInfoDetailType.TotalReward, 10, 2);
 		Assert.Equal("20", r.normalTotalInfoDetail.valueText.text);

@@ -304,9 +304,7 @@ public class ToolTests : GameTest
 		manager.IncreaseSegmentCount();
 
 		SamePoints(new[] { 0f, 4, 8, 12, 16, 20, 25 }.Select(x => new Vector3(x, 0, 0)).ToArray(), road);
-		Vector3[] got = Points(mid);
-		Assert.Equal(3, got.Length);
-		Assert.InRange(got[1].z, 1f, 6f);
+		SamePoints(new[] { Vector3.zero, new Vector3(0, 0, 3.5f), new Vector3(0, 0, 7) }, mid);
 	}
 
 	// ---- 49: CurvySplineSelector ----
@@ -396,7 +394,7 @@ public class ToolTests : GameTest
 		fence.UpdateMesh();
 
 		Mesh mesh = fence.targetMeshFilter.sharedMesh;
-		Near(new Vector3(x, y, 0), mesh.vertices[1] - mesh.vertices[0]);
+		Near(new Vector3(x, y, 0), fence.transform.TransformPoint(mesh.vertices[1]) - fence.transform.TransformPoint(mesh.vertices[0]));
 	}
 
 	[Fact]

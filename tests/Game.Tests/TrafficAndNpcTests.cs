@@ -514,7 +514,7 @@ public class TrafficAndNpcTests : GameTest, IDisposable
 	{
 		AutoRotation rot = new GameObject("CameraPivot").AddComponent<AutoRotation>();
 		rot.angle = new Vector3(0, 10, 0);
-		rot.limit = new Vector2(0, 90);
+		rot.limit = new Vector2(-45, 45);
 		rot.autoRotationSpeed = 20;
 		EngineLoop.Run(2f, 0.05f);
 		Assert.True(rot.transform.localEulerAngles.y > 30);
@@ -524,12 +524,12 @@ public class TrafficAndNpcTests : GameTest, IDisposable
 
 		EngineLoop.Run(1f, 0.05f);
 		rot.ToggleCameraControl(false);
-		float y = rot.transform.localEulerAngles.y;
+		rot.transform.localEulerAngles = new Vector3(0, -30, 0);
 		EngineLoop.Run(1f, 0.05f);
-		Assert.Equal(y, rot.transform.localEulerAngles.y);
+		Assert.Equal(330f, rot.transform.localEulerAngles.y, 3);
 		rot.ToggleCameraControl(true);
 		EngineLoop.Step(0.05f);
-		Assert.InRange(rot.transform.localEulerAngles.y - y, 0.01f, 1.5f);
+		Assert.InRange(Delta(-30, rot.transform.localEulerAngles.y), -1.5f, 1.5f);
 		NoErrors();
 	}
 
