@@ -23,10 +23,11 @@ public class HelicopterCtrl : MonoBehaviour
 
 	/// <summary>
 	/// Moves to target's position and rotation over moveTime (at once when 0 or immediately), lands
-	/// there if landed, then calls onArrived after stayTime.
+	/// there if landed, then calls onArrived after stayTime. A new call drops the last one's onArrived.
 	/// </summary>
 	public void SetToPosition(Transform target, float moveTime, TweenCallback onArrived, bool landed, float stayTime, bool immediately = false)
 	{
+		this.DOKill();
 		moveTarget = target;
 		this.moveTime = immediately ? 0f : moveTime;
 		this.onArrived = onArrived;
@@ -57,7 +58,7 @@ public class HelicopterCtrl : MonoBehaviour
 		if (landed)
 			GetComponent<Helicopter>().SetLand();
 		if (onArrived != null)
-			DOVirtual.DelayedCall(stayTime, onArrived, false);
+			DOVirtual.DelayedCall(stayTime, onArrived, false).SetTarget(this);
 	}
 
 	public void OpenWater()

@@ -63,6 +63,8 @@ public class skipButton : MonoBehaviour {
             people[i].walkToTarget = false;
             people[i].gameObject.SetActive(false);
         }
+        // Stops the move to the pad where it is, so its callback lowers no ladder later.
+        CarParkGameRule.single.userCar.GetComponent<HelicopterCtrl>().SetToPosition(CarParkGameRule.single.userCar.transform, 0f, null, false, 0f, true);
         HelicopterLadder ladder = CarParkGameRule.single.userCar.GetComponent<HelicopterCtrl>().ladder;
         if (ladder.gameObject.activeSelf)
             ladder.PlayUp();

@@ -29,6 +29,13 @@ namespace DG.Tweening
 			return t;
 		}
 
+		// DOKill on the target kills the tween.
+		public static T SetTarget<T>(this T t, object target) where T : Tween
+		{
+			t.target = (UnityEngine.Object)target;
+			return t;
+		}
+
 		public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
 		{
 			t.onComplete = action;

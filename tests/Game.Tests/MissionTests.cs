@@ -545,6 +545,16 @@ public class MissionTests : GameTest
 	}
 
 	[Fact]
+	public void Skip_BeforeTheLadderIsDownLeavesItUp()
+	{
+		var skip = SkipButton(Ladder(3), 1);
+		Run(5, () => MissionCamera);
+		skip.OnSkipMission();
+		Run(5);
+		Assert.False(ctrl.ladder.gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void Skip_WithAnotherMissionNumberCompletesNothing()
 	{
 		var task = Ladder(1);
