@@ -131,6 +131,13 @@ public class CurvySplineFenceMaker : CurvySplineMeshMaker
 
         }
 
+        // Each pair of vertices faces across the quad it starts (the last pair, its own quad's), to
+        // the side its faces are drawn on.
+        for (int i = 0; i + 3 < sourceVerticles.Length; i += 2)
+        {
+            normals[i] = normals[i + 1] = normals[i + 2] = normals[i + 3] = Vector3.Cross(sourceVerticles[i + 1] - sourceVerticles[i], sourceVerticles[i + 2] - sourceVerticles[i]).normalized * ((this.normalDirection & FluffyUnderware.Curvy.NormalDirection.Front) != 0 ? 1 : -1);
+        }
+
 
         List<int> triangleValue = new List<int>();
 

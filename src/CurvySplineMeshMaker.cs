@@ -48,6 +48,11 @@ public class CurvySplineMeshMaker : MonoBehaviour {
 
     public virtual void SetMesh(Mesh targetMesh)
     {
+        // The mesh built last time is dropped, so a rebuild every frame leaves none behind.
+        if (targetMeshFilter.sharedMesh != null)
+        {
+            Destroy(targetMeshFilter.sharedMesh);
+        }
         targetMeshFilter.mesh = targetMesh;
         if (this.meshColliderFlag)
         {

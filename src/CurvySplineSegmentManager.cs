@@ -91,8 +91,8 @@ public class CurvySplineSegmentManager : MonoBehaviour {
 
 
     /// <summary>
-    /// Inserts a point after any gap of at least 1.5 × maxDistance; with maxDistance 0 every gap
-    /// qualifies.
+    /// Inserts a point after any gap of at least 1.5 × maxDistance; a maxDistance of 0 sets no limit
+    /// and inserts none.
     /// </summary>
     public void AddSegment(ref CurvySpline targetCurvySpline)
     {
@@ -101,7 +101,7 @@ public class CurvySplineSegmentManager : MonoBehaviour {
         for (int i = 0; i < targetCurvySpline.ControlPointCount - 1; i++)
         {
             distance = Vector3.Distance(targetCurvySpline.ControlPoints[i + 1].Position, targetCurvySpline.ControlPoints[i].Position);
-            if (distance >= 1.5f * this.maxDistance)
+            if (this.maxDistance > 0 && distance >= 1.5f * this.maxDistance)
             {
                 // The new point sits at i + 1 and the old next point at i + 2, so the loop next
                 // measures from it to the old next point and keeps splitting long gaps.

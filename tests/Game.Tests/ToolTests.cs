@@ -305,6 +305,10 @@ public class ToolTests : GameTest
 
 		SamePoints(new[] { 0f, 4, 8, 12, 16, 20, 25 }.Select(x => new Vector3(x, 0, 0)).ToArray(), road);
 		SamePoints(new[] { Vector3.zero, new Vector3(0, 0, 3.5f), new Vector3(0, 0, 7) }, mid);
+
+		manager.maxDistance = 0;
+		manager.IncreaseSegmentCount();
+		Assert.Equal(3, mid.ControlPointCount);
 	}
 
 	// ---- 49: CurvySplineSelector ----
@@ -357,6 +361,8 @@ public class ToolTests : GameTest
 		for (int i = 0; i < v.Length; i++) Near(v[i], mesh.vertices[i]);
 		Assert.Equal(new[] { new Vector2(0, 0), new Vector2(0, 2), new Vector2(3, 0), new Vector2(3, 2), new Vector2(7, 0), new Vector2(7, 2) }, mesh.uv);
 		Assert.Equal(new[] { 0, 1, 3, 0, 3, 2, 2, 3, 5, 2, 5, 4 }, mesh.triangles);
+		Vector3 back = new Vector3(0, 0, -1);
+		Assert.Equal(new[] { back, back, Vector3.right, Vector3.right, Vector3.right, Vector3.right }, mesh.normals);
 		Assert.Same(mesh, fence.GetComponent<MeshCollider>().sharedMesh);
 		Assert.False(fence.refresh);
 	}
@@ -437,10 +443,12 @@ public class ToolTests : GameTest
 		CurvySplineFenceMaker fence = Maker<CurvySplineFenceMaker>(Vector3.zero, Vector3.zero, new Vector3(3, 0, 0));
 		fence.autoRefresh = autoRefresh;
 		Frame();
+		Mesh first = fence.targetMeshFilter.sharedMesh;
 
 		fence.targetCurvySpline.ControlPoints[1].Position = new Vector3(6, 0, 0);
 		Frame();
 
 		Assert.Equal(endX, fence.targetMeshFilter.sharedMesh.vertices[2].x);
+		Assert.Equal(autoRefresh, first == null);
 	}
 }
