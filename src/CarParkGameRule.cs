@@ -35,7 +35,7 @@ public class CarParkGameRule : MonoBehaviour
 	void Start()
 	{
 		// The helicopter's crash ends the run.
-		userCar.OnHit += CarDead;
+		userCar.OnDestroy += CarDead;
 		if (isFreeMode) {
 			// An unsaved position reads as zero.
 			if (ModeInfo.GetSington().oldCarPosition() != Vector3.zero) {

@@ -112,7 +112,7 @@ public class EasyTrafficSystem : MonoBehaviour
                     npcList.RemoveAt(i);
                     // After a removal the next element shifts into index i, so stepping back keeps
                     // the scan from skipping it.
-                    if (i > 0 && npcList.Count > 1) i--;
+                    i--;
                 }
             }
             // Cap counts only live cars, which is why destroyed entries are purged first.

@@ -48,8 +48,8 @@ public class FlyOilUseCheck : MonoBehaviour, IPointerDownHandler, IPointerUpHand
             useOil = false;
         }
         NotificationCenter.DefaultCenter.AddObserver(this, "CheckFlyState");
-        // Subscribing waits 2 s, likely so the car exists by then. An early CheckFlyState simply
-        // returns while the helicopter is null.
+        // Subscribing waits 2 s, likely so the car exists by then, and again while it has no
+        // Helicopter. An early CheckFlyState simply returns while the helicopter is null.
         Invoke("AddEvent", 2f);
         if (!useOil)
         {
@@ -75,6 +75,12 @@ public class FlyOilUseCheck : MonoBehaviour, IPointerDownHandler, IPointerUpHand
     public void AddEvent()
     {
         CheckFlyState();
+        // The car may get its Helicopter later; subscribing waits for it.
+        if (helicopter == null)
+        {
+            Invoke("AddEvent", 2f);
+            return;
+        }
         helicopter.OnFly += CheckFlyState;
         helicopter.OnLand += CheckFlyState;
         helicopter.OnDestroy += CheckFlyState;

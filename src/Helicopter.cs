@@ -121,12 +121,12 @@ public class Helicopter : MonoBehaviour {
     void LandDetect()
     {
         RaycastHit hit;
-        // Runs in every state. Landing needs ground within landDetectDistance and the left stick
+        // Landing needs the helicopter flying, ground within landDetectDistance and the left stick
         // pulled down.
         if (PhysicsCast.Raycast(transform.position, Vector3.down, out hit, landDetectDistance, groundLayer, PhysicsCast.ColliderType.OnlyCollider))
         {
             Debug.DrawLine(transform.position, transform.position + Vector3.down * landDetectDistance, Color.red);
-            if (CnInputManager.GetAxis("LeftVertical") < 0)
+            if (state == HelicoperState.Fly && CnInputManager.GetAxis("LeftVertical") < 0)
             {
                 body.DOKill();
                 state = HelicoperState.Land;
@@ -314,8 +314,8 @@ public class Helicopter : MonoBehaviour {
         state = HelicoperState.Destroy;
         transform.localScale = Vector3.zero;
         Instantiate(expoEffct, center.position, center.rotation);
-        if (OnHit != null)
-            OnHit();
+        if (OnDestroy != null)
+            OnDestroy();
         for (int i = 0; i < breakBodys.Length; ++i)
         {
             GameObject tempPart = (GameObject)Instantiate(breakBodys[i], breakBodys[i].transform.position, breakBodys[i].transform.rotation);
@@ -336,12 +336,12 @@ public class Helicopter : MonoBehaviour {
         }
             
         // Only the first contact is checked. Hits cost hp only with power above zero, and
-        // OnDestroy fires per hit.
+        // OnHit fires per hit.
         if (collision.contacts[0].thisCollider.transform.IsChildOf(uper) && powerValue != 0)
         {
             Instantiate(hitEffect, collision.contacts[0].point, Quaternion.Euler(Vector3.zero));
-            if (OnDestroy != null)
-                OnDestroy();
+            if (OnHit != null)
+                OnHit();
             hp -= 1;
         }
         

@@ -56,7 +56,8 @@ public class ObjOnWater : MonoBehaviour
     public void DoWave()
     {
         // Relative yoyo loop bobbing up by waveDistance and back forever; each further entry
-        // stacks another tween.
+        // restarts it rather than stacking another tween.
+        this.transform.DOKill();
         this.transform.DOMoveY(waveDistance, duration).SetRelative(true).SetLoops(-1, LoopType.Yoyo);
     }
 }

@@ -110,11 +110,12 @@ public class OilAdder : SDKComponent
 
 
             // More than one interval has passed, for example while the game was closed. Add the
-            // whole intervals elapsed (lastLife -12 with interval 5 adds 2) and restart the timer
+            // unit due at the target and the whole intervals since (lastLife -12 with interval 5
+            // adds 3) and restart the timer
             // from now, dropping the leftover fraction.
             if (lastLife < -oneLifeWaitTime)
             {
-				int Total = (int)Mathf.Abs(lastLife / oneLifeWaitTime);
+				int Total = (int)Mathf.Abs(lastLife / oneLifeWaitTime) + 1;
                 AddPlayerLife(Total);
                 PlayerPrefs.SetInt(lastRemainTime_Oil, (int)(DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds + oneLifeWaitTime));
                 lastLifeTime = PlayerPrefs.GetInt(lastRemainTime_Oil);
@@ -128,9 +129,9 @@ public class OilAdder : SDKComponent
 					PlayerPrefs.SetInt(lastRemainTime_Oil, (int)(DateTime.Now.DayOfYear * 86400 + DateTime.Now.TimeOfDay.TotalSeconds + oneLifeWaitTime));
 					lastLifeTime = PlayerPrefs.GetInt(lastRemainTime_Oil);
 				}
-				// Missing units times the interval, plus time left on the current unit. For
-				// example, 3 missing, interval 5.4 and 2 s left give 18.2 s.
-				remainAddoilTime = (oilData.maxOil - oilData.nowOil) * oneLifeWaitTime + lastLife;
+				// Time left on the current unit, plus the interval for each missing unit after it.
+				// For example, 3 missing, interval 5.4 and 2 s left give 12.8 s.
+				remainAddoilTime = (Mathf.Ceil(oilData.maxOil - oilData.nowOil) - 1) * oneLifeWaitTime + lastLife;
 			}
         }
         else

@@ -256,7 +256,7 @@ namespace UnityEngine
 			if (c is MonoBehaviour)
 				KillBehaviour((MonoBehaviour)c);
 			obj.destroyed = true;
-			if (c != null)
+			if ((object)c != null)
 				c.gameObject.components.Remove(c);
 		}
 

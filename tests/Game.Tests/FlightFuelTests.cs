@@ -174,7 +174,7 @@ public class FlightFuelTests : GameTest
 		var heli = s.helicopter;
 		heli.hp = hp;
 		int hits = 0;
-		heli.OnDestroy += () => hits++;
+		heli.OnHit += () => hits++;
 		var fail = new GameObject("FailPanel").AddComponent<milaTor.Widget.UITween>();
 		fail.gameObject.SetActive(false);
 		s.rule.failTween = fail;
@@ -277,6 +277,23 @@ public class FlightFuelTests : GameTest
 		Assert.Equal(landed, Fuel);
 	}
 
+	// A car that gets its Helicopter after the fuel check's first try is still followed.
+	[Fact]
+	public void FuelCheckFollowsAHelicopterAddedLater()
+	{
+		var s = Scene(fuel: 50);
+		var obj = s.helicopter.gameObject;
+		Object.DestroyImmediate(s.helicopter);
+		Assert.DoesNotContain("Error:", Logged(() => EngineLoop.Run(2.5f, Dt)));
+		var heli = obj.AddComponent<Helicopter>();
+		heli.body = obj.transform.Find("Body");
+		heli.state = State.Fly;
+		EngineLoop.Run(2, Dt);
+		Assert.True(OilAdder.GetSington().decreaseOil);
+		heli.SetLand();
+		Assert.False(OilAdder.GetSington().decreaseOil);
+	}
+
 	// Running dry opens the refill canvas once and fires the disable event once; fuel from the ad
 	// fires the enable event once.
 	[Fact]
@@ -320,8 +337,8 @@ public class FlightFuelTests : GameTest
 	// have left it. A target that looks a year ahead is from last year.
 	[Theory]
 	[InlineData("Garage", 90, 1, 91)]
-	[InlineData("Garage", 90, 17, 93)]
-	[InlineData("Garage", 90, 17 - 364 * 86400, 93)]
+	[InlineData("Garage", 90, 17, 94)]
+	[InlineData("Garage", 90, 17 - 364 * 86400, 94)]
 	[InlineData("Garage", 99, 1000, 100)]
 	[InlineData("ingame", 90, 17, 90)]
 	public void RefillAddsAUnitPerIntervalOfRealTime(string scene, float fuel, int secondsAgo, float expected)
@@ -337,7 +354,7 @@ public class FlightFuelTests : GameTest
 		Assert.InRange(PlayerPrefs.GetInt("Oil_0lastRemainTime_Oil") - now, 4, 6);
 		// The countdown runs to the saved target to the second (a float target is off by up to 1 s).
 		if (scene == "Garage" && expected < 100)
-			Assert.InRange(OilAdder.GetSington().remainAddoilTime - (100 - expected) * 5.4f, 4.35f, 5.45f);
+			Assert.InRange(OilAdder.GetSington().remainAddoilTime - (99 - expected) * 5.4f, 4.35f, 5.45f);
 	}
 
 	[Theory]
