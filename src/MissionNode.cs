@@ -130,9 +130,9 @@ public class MissionNode : EasyPrefabExData
 		milaTor.Widget.UITween.HideTween("Ctrl",true);
 
 		// The parent completes and runs its own jump before this node jumps, so both jumps can
-		// start a step.
+		// start a step; a parent no longer running is not completed again.
 		if(isCompleteParent){
-			if(transform.parent.GetComponent<MissionNode>() != null){
+			if(transform.parent.GetComponent<MissionNode>() != null && transform.parent.GetComponent<MissionNode>().isActive){
 				transform.parent.GetComponent<MissionNode>().MissionComplete();
 			}	
 		}

@@ -63,6 +63,10 @@ public class Task_LadderNode : MissionNode {
 	public override void MissionRestart ()
 	{
 		base.MissionRestart ();
+		// A new run parks and boards from the first person again.
+		doOnce = true;
+		nowindex = 0;
+		CarParkGameRule.single.ingameMission.mainTarget.Add (transform);
 		for (int i = 0; i < peoplePositions.emptyGetInPosition.Count; i++) {
 			peoplePositions.emptyGetInPosition [i].gameObject.SetActive (false);
 		}
@@ -115,12 +119,13 @@ public class Task_LadderNode : MissionNode {
 		} else {
 			CarParkGameRule.single.userCar.GetComponent<Rigidbody>().isKinematic = true;
 			CarParkGameRule.single.userCar.GetComponent<Rigidbody>().velocity = Vector3.zero;
-			// Lowers the stop point by 6 units permanently; each landing run moves the same
-			// transform again.
+			// The stop point is lowered by 6 units for the snap and put back after it, so a later
+			// landing run lands at the same place.
 			parkArea.bestStopPosition.position -= new Vector3 (0f, 6f, 0f);
 			// The body is made kinematic around the snap so physics cannot push it during the
 			// move.
 			CarParkGameRule.single.userCar.GetComponent<HelicopterCtrl> ().SetToPosition ( parkArea.bestStopPosition, 0f, null, true, 0f, true);
+			parkArea.bestStopPosition.position += new Vector3 (0f, 6f, 0f);
 			parkArea.needLanded = true;
 			CarParkGameRule.single.userCar.GetComponent<Rigidbody>().velocity = Vector3.zero;
 			CarParkGameRule.single.userCar.GetComponent<Rigidbody>().isKinematic = false;

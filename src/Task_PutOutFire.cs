@@ -52,6 +52,7 @@ public class Task_PutOutFire : MissionNode {
 	public override void MissionRestart ()
 	{
 		base.MissionRestart ();
+		CarParkGameRule.single.ingameMission.mainTarget.Add (transform);
 		parkArea.gameObject.SetActive (true);
 		for (int i = 0; i < view.Length; i++) {
 			if (view [i] != null) {

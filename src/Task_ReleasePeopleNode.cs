@@ -80,6 +80,11 @@ public class Task_ReleasePeopleNode: MissionNode
     public override void MissionRestart()
     {
         base.MissionRestart();
+        // A new run parks and releases from the first passenger again.
+        doOnce = true;
+        peopleAllDown = false;
+        nowindex = 0;
+        CarParkGameRule.single.ingameMission.mainTarget.Add(transform);
         for (int i = 0; i < peoplePositions.emptyGetInPosition.Count; i++)
         {
             peoplePositions.emptyGetInPosition[i].gameObject.SetActive(false);
@@ -126,12 +131,6 @@ public class Task_ReleasePeopleNode: MissionNode
         //移动视野
         CarParkGameRule.single.ChangeCameraTo(cameraName, true);
         CarParkGameRule.single.followCamera.ChangeCameraByNameWithFade(cameraName, 0, 1);
-        //关闭人物LookAtCamera
-
-        for(int i=0;i<getOutList.Count;i++)
-        {
-            getOutList[i].GetComponent<LookAtCamera>().enabled=false;
-        }
         //运行倍速
         UITween.ShowTween("addtimescale",true);
         
@@ -153,12 +152,13 @@ public class Task_ReleasePeopleNode: MissionNode
             CarParkGameRule.single.userCar.GetComponent<Rigidbody>().isKinematic = true;        
             CarParkGameRule.single.userCar.GetComponent<Rigidbody>().velocity    = Vector3.zero;            
 
-            // Moves the shared stop point itself down 6 units; the change stays on that transform,
-            // so each landing lowers it by another 6.
+            // Moves the shared stop point down 6 units for the snap and back after it, so a later
+            // landing lands at the same place.
             parkArea.bestStopPosition.position-=new Vector3(0,6,0);
 
             CarParkGameRule.single.userCar.GetComponent<HelicopterCtrl>().SetToPosition(parkArea.bestStopPosition, 
                 0,null,true,0, true);//坐下的时候不需要梯子,且屏幕停留时间为0，迅速停下
+            parkArea.bestStopPosition.position+=new Vector3(0,6,0);
 
             parkArea.needLanded = true; 
             CarParkGameRule.single.userCar.GetComponent<Rigidbody>().velocity = Vector3.zero ;
@@ -169,6 +169,12 @@ public class Task_ReleasePeopleNode: MissionNode
         }
         //生成一堆需要下去的人
         CreatePeople(obj);
+        //关闭人物LookAtCamera
+
+        for(int i=0;i<getOutList.Count;i++)
+        {
+            getOutList[i].GetComponent<LookAtCamera>().enabled=false;
+        }
         //把人藏到空中
         for(int i=0;i<getOutList.Count;i++)
         {
@@ -204,9 +210,9 @@ public class Task_ReleasePeopleNode: MissionNode
                 getOutList[nowindex].WalkToTarget(getOutPositions, 4,()=> {  getOutList[index].gameObject.SetActive(false); });
                 Invoke("NextPeople", nextPeopleTime);
             },true);
-         // Fixed 6.5 s, not tied to the count; with 1.5 s spacing and a 0.5 s start, passengers
-         // after the fifth still begin walking after completion is allowed.
-         DOVirtual.DelayedCall(6.5f, () => { peopleAllDown = true; }, true);
+         // At least 6.5 s, and longer for more passengers, so the last one has walked for one
+         // spacing before completion is allowed.
+         DOVirtual.DelayedCall(Mathf.Max(6.5f, time + ReleasePeopleCount * nextPeopleTime), () => { peopleAllDown = true; }, true);
     }
     //下一个人
     void NextPeople()

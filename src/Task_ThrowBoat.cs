@@ -90,6 +90,8 @@ public class Task_ThrowBoat: MissionNode
     public override void MissionRestart()
     {
         base.MissionRestart();
+        // A new run parks again.
+        doOnce = true;
         goodNumber = 1;
         waitPeopleCount = Random.Range(1, 5);
         for (int i = 0; i < peoplePositions.emptyGetInPosition.Count; i++)

@@ -83,6 +83,9 @@ public class Task_ThrowGoods : MissionNode
 	public override void MissionRestart()
 	{
 		base.MissionRestart();
+		// A new run parks again.
+		doOnce = true;
+		CarParkGameRule.single.ingameMission.mainTarget.Add(transform);
 		goodNumber = Random.Range(1, 5);
 		waitPeopleCount= Random.Range(1, 5);
 	    for (int i = 0; i < peoplePositions.emptyGetInPosition.Count; i++)

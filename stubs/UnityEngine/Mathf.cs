@@ -13,6 +13,7 @@ namespace UnityEngine
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
+		public static float Max(float a, float b) { return Math.Max(a, b); }
 
 		// Rounds halves to even, as Unity does.
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }

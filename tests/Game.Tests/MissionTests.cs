@@ -350,7 +350,7 @@ public class MissionTests : GameTest
 		Assert.True(Done(task));
 		Assert.Equal(Helicopter.HelicoperState.Land, scene.helicopter.state);
 		Assert.Equal(0.5f, scene.helicopter.transform.position.y, 1);
-		Assert.Equal(0, pad.bestStopPosition.position.y, 3);
+		Assert.Equal(6, pad.bestStopPosition.position.y, 3);
 		Assert.False(ctrl.ladder.gameObject.activeSelf);
 	}
 
@@ -508,6 +508,24 @@ public class MissionTests : GameTest
 		Run(2);
 		Assert.Equal(drops, Count("Good(Clone)"));
 		Assert.Equal("Task--Done > LandOnPad--Running... > Next", scene.Missions());
+	}
+
+	// A task restarted after it completed, as the free-mode career restarts its tasks, parks and
+	// runs again and is a main target again.
+	[Theory]
+	[InlineData(0)]
+	[InlineData(1)]
+	[InlineData(2)]
+	[InlineData(3)]
+	public void Restart_AfterCompletingRunsTheTaskAgain(int kind)
+	{
+		MissionNode task = kind == 0 ? Ladder(1) : kind == 1 ? Release(1) : kind == 2 ? Thrower<Task_ThrowBoat>() : Thrower<Task_ThrowGoods>();
+		Run(15, () => Done(task));
+		scene.helicopter.transform.position = new Vector3(0, 2, 0);
+		task.MissionRestart();
+		Assert.Contains(task.transform, scene.rule.ingameMission.mainTarget);
+		float t = Run(15, () => !task.isActive);
+		Assert.InRange(t, 2.5f, 14);
 	}
 
 	// --- 11. skipButton ---
