@@ -48,10 +48,11 @@ public class CurvySplineMeshMaker : MonoBehaviour {
 
     public virtual void SetMesh(Mesh targetMesh)
     {
-        // The mesh built last time is dropped, so a rebuild every frame leaves none behind.
+        // The mesh built last time is dropped (at once, as the editor menu also rebuilds), so a
+        // rebuild every frame leaves none behind.
         if (targetMeshFilter.sharedMesh != null)
         {
-            Destroy(targetMeshFilter.sharedMesh);
+            DestroyImmediate(targetMeshFilter.sharedMesh);
         }
         targetMeshFilter.mesh = targetMesh;
         if (this.meshColliderFlag)
