@@ -47,6 +47,9 @@ public class Task_LadderNode : MissionNode {
 
 	public override void MissionStart ()
 	{
+		// A start after an earlier run (a jump back) parks and boards from the first person again.
+		doOnce = true;
+		nowindex = 0;
 		// Registers this mission as a main target; MissionComplete removes it again.
 		CarParkGameRule.single.ingameMission.mainTarget.Add (transform);
 		peoplePrefabLoader = BusContainer.GetSington ().peoplePrefabLoader.GetComponent<PeoplePrefabLoader> ();

@@ -57,6 +57,11 @@ public class Task_ReleasePeopleNode: MissionNode
 
     public override void MissionStart()
     {
+        // A start after an earlier run (a jump back) parks and releases from the first passenger
+        // again.
+        doOnce = true;
+        peopleAllDown = false;
+        nowindex = 0;
         //设置为重点任务
         CarParkGameRule.single.ingameMission.mainTarget.Add(transform);
         // Looked up again on every start and restart, so CreatePeople always draws from the loader

@@ -69,6 +69,9 @@ public class Task_ThrowBoat: MissionNode
 
     public override void MissionStart()
     {
+        // A start after an earlier run (a jump back) parks and drops again.
+        doOnce = true;
+        goodNumber = 1;
         //设置为重点任务
         CarParkGameRule.single.ingameMission.mainTarget.Add(transform);
         peoplePrefabLoader = BusContainer.GetSington().peoplePrefabLoader.GetComponent<PeoplePrefabLoader>();

@@ -62,6 +62,9 @@ public class Task_ThrowGoods : MissionNode
 
 	public override void MissionStart ()
 	{
+		// A start after an earlier run (a jump back) parks and drops again.
+		doOnce = true;
+		goodNumber = Random.Range(1, 5);
 		//设置为重点任务
 		CarParkGameRule.single.ingameMission.mainTarget.Add(transform);
 		peoplePrefabLoader = BusContainer.GetSington().peoplePrefabLoader.GetComponent<PeoplePrefabLoader>();

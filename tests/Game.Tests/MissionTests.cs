@@ -510,19 +510,23 @@ public class MissionTests : GameTest
 		Assert.Equal("Task--Done > LandOnPad--Running... > Next", scene.Missions());
 	}
 
-	// A task restarted after it completed, as the free-mode career restarts its tasks, parks and
-	// runs again and is a main target again.
+	// A task restarted after it completed, as the free-mode career restarts its tasks or a jump back
+	// starts it, parks and runs again and is a main target again.
 	[Theory]
-	[InlineData(0)]
-	[InlineData(1)]
-	[InlineData(2)]
-	[InlineData(3)]
-	public void Restart_AfterCompletingRunsTheTaskAgain(int kind)
+	[InlineData(0, false)]
+	[InlineData(1, false)]
+	[InlineData(2, false)]
+	[InlineData(3, false)]
+	[InlineData(0, true)]
+	[InlineData(1, true)]
+	[InlineData(2, true)]
+	[InlineData(3, true)]
+	public void Restart_AfterCompletingRunsTheTaskAgain(int kind, bool jumpBack)
 	{
 		MissionNode task = kind == 0 ? Ladder(1) : kind == 1 ? Release(1) : kind == 2 ? Thrower<Task_ThrowBoat>() : Thrower<Task_ThrowGoods>();
 		Run(15, () => Done(task));
 		scene.helicopter.transform.position = new Vector3(0, 2, 0);
-		task.MissionRestart();
+		if (jumpBack) task.MissionStart(); else task.MissionRestart();
 		Assert.Contains(task.transform, scene.rule.ingameMission.mainTarget);
 		float t = Run(15, () => !task.isActive);
 		Assert.InRange(t, 2.5f, 14);
