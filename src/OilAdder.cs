@@ -110,9 +110,8 @@ public class OilAdder : SDKComponent
 
 
             // More than one interval has passed, for example while the game was closed. Add the
-            // unit due at the target and the whole intervals since (lastLife -12 with interval 5
-            // adds 3) and restart the timer
-            // from now, dropping the leftover fraction.
+            // unit due at the target and one for each whole interval since (lastLife -12 with
+            // interval 5 adds 3), and restart the timer from now, dropping the leftover fraction.
             if (lastLife < -oneLifeWaitTime)
             {
 				int Total = (int)Mathf.Abs(lastLife / oneLifeWaitTime) + 1;
