@@ -9,7 +9,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 using State = Helicopter.HelicoperState;
 
-// Jobs 13-18: flight, damage and crash, dead zones, fuel in flight, refill over time, the fuel
+// Flight, damage and crash, dead zones, fuel in flight, refill over time, the fuel
 // gauge and the refill canvas, in the level-mode "ingame" scene the host builds.
 public class FlightFuelTests : GameTest
 {
@@ -55,7 +55,6 @@ public class FlightFuelTests : GameTest
 		return obj;
 	}
 
-	// Job 13.
 	[Fact]
 	public void UpRampsPowerTakesOffClimbsStickFliesAndDownLands()
 	{
@@ -162,7 +161,7 @@ public class FlightFuelTests : GameTest
 		Assert.Equal(easy, t.eulerAngles.y > 10);
 	}
 
-	// Job 14: flying up into a roof hits the upper colliders; the last hp makes it burn, spin and
+	// Flying up into a roof hits the upper colliders; the last hp makes it burn, spin and
 	// break apart, and the run ends.
 	[Theory]
 	[InlineData("Untagged", 3, 2)]
@@ -255,7 +254,7 @@ public class FlightFuelTests : GameTest
 		Assert.False(s.helicopter.isCanUse);
 	}
 
-	// Job 15: taking off starts the drain at MaxOil/oilEmptyTime (100/600) a second; landing stops it.
+	// Taking off starts the drain at MaxOil/oilEmptyTime (100/600) a second; landing stops it.
 	[Fact]
 	public void FlyingDrainsFuelAndLandingStopsIt()
 	{
@@ -332,7 +331,7 @@ public class FlightFuelTests : GameTest
 		Assert.Equal(50, Fuel);
 	}
 
-	// Job 16: outside the ingame scene a unit is added per refill interval (540 s / maxOil = 5.4 s)
+	// Outside the ingame scene a unit is added per refill interval (540 s / maxOil = 5.4 s)
 	// of real time, also for the time the game was closed; the saved target is set as time would
 	// have left it. A target that looks a year ahead is from last year.
 	[Theory]
@@ -368,7 +367,6 @@ public class FlightFuelTests : GameTest
 		Assert.Equal(shown, text.text);
 	}
 
-	// Job 17.
 	[Fact]
 	public void GaugeFollowsFuelAndWarnsWhenLow()
 	{
@@ -399,7 +397,7 @@ public class FlightFuelTests : GameTest
 		Assert.True(button.gameObject.activeSelf);
 	}
 
-	// Job 18: the ad adds 50% and closes the canvas; the unpaid store grants nothing; Garage loads
+	// The ad adds 50% and closes the canvas; the unpaid store grants nothing; Garage loads
 	// the Garage scene.
 	[Fact]
 	public void RefillCanvasShowsStateAndRefillsFromTheAd()

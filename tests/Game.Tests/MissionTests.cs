@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 using Xunit;
 using Jump = MissionNode.JumpType;
 
-// Jobs 1-12: the mission tree, the level start, checkpoints, the mission tasks, the skip button
+// The mission tree, the level start, checkpoints, the mission tasks, the skip button
 // and the free-mode task cycle, in the "ingame" scene the host builds.
 public class MissionTests : GameTest
 {

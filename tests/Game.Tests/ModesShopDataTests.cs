@@ -10,7 +10,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 9: modes, shop and saved data. The engine's log is caught so that a frame's "Error:" fails
+// Modes, shop and saved data. The engine's log is caught so that a frame's "Error:" fails
 // the test and the loads and playlists that only log can be counted.
 public class ModesShopDataTests : GameTest, IDisposable
 {

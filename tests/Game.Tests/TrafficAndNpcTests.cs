@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 30-37: traffic, NPC helicopters and people, culling, free-mode checkpoints, the camera's
+// Traffic, NPC helicopters and people, culling, free-mode checkpoints, the camera's
 // auto rotation, the mission arrow and the minimap height.
 public class TrafficAndNpcTests : GameTest, IDisposable
 {
