@@ -29,9 +29,9 @@ public class Task_LadderNode : MissionNode {
 
 	public override void MissionInit ()
 	{
-		// Setup runs only when nowModeType is 0; other modes leave the area and views as they
+		// Setup runs only in level mode; other modes leave the area and views as they
 		// were.
-		if (ModeInfo.GetSington ().nowModeType == 0) {
+		if (ModeInfo.GetSington ().nowModeType == ModeTypes.LevelMode) {
 			base.MissionInit ();
 			parkArea.gameObject.SetActive (false);
 			for (int i = 0; i < view.Length; i++) {
@@ -247,9 +247,9 @@ public class Task_LadderNode : MissionNode {
 			}
 		}
 		CarParkGameRule.single.usehand = false;
-		// Mode 0 uses the base completion; other modes mark completion directly and report to the
+		// Level mode uses the base completion; other modes mark completion directly and report to the
 		// parent career node.
-		if (ModeInfo.GetSington ().nowModeType == 0) {
+		if (ModeInfo.GetSington ().nowModeType == ModeTypes.LevelMode) {
 			base.MissionComplete ();
 		} else {
 			isComplete = true;

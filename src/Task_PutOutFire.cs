@@ -29,8 +29,8 @@ public class Task_PutOutFire : MissionNode {
 
 	public override void MissionInit ()
 	{
-		// Setup only in mode 0, as in Task_Ladder.
-		if (ModeInfo.GetSington ().nowModeType == 0) {
+		// Setup only in level mode, as in Task_LadderNode.
+		if (ModeInfo.GetSington ().nowModeType == ModeTypes.LevelMode) {
 			base.MissionInit ();
 			parkArea.gameObject.SetActive (false);
 		}
@@ -157,8 +157,8 @@ public class Task_PutOutFire : MissionNode {
 				view [i].SetActive (false);
 			}
 		}
-		// Mode 0 uses the base completion; other modes report to the parent career node.
-		if (ModeInfo.GetSington ().nowModeType == 0) {
+		// Level mode uses the base completion; other modes report to the parent career node.
+		if (ModeInfo.GetSington ().nowModeType == ModeTypes.LevelMode) {
 			base.MissionComplete ();
 		} else {
 			isComplete = true;

@@ -31,12 +31,12 @@ public class Task_ReleasePeopleNode: MissionNode
     private bool    doOnce        = true;
 
     /// <summary>
-    /// Setup only runs when the mode value is 0; in any other mode the base init, hiding the park
+    /// Setup only runs in level mode; in any other mode the base init, hiding the park
     /// area, the views and the empty get-in markers are all skipped.
     /// </summary>
     public override void MissionInit()
     {
-        if ((int)ModeInfo.GetSington().nowModeType == 0)
+        if (ModeInfo.GetSington().nowModeType == ModeTypes.LevelMode)
         {
             base.MissionInit();
             parkArea.gameObject.SetActive(false);
@@ -275,7 +275,7 @@ public class Task_ReleasePeopleNode: MissionNode
             CarParkGameRule.single.userCar.isCanUse = true;
             //可以释放火箭炮
             CarParkGameRule.single.decreaseTime = true;
-            // Nothing clears isActive or parkArea.succeed in the default-mode branch shown, so
+            // Nothing clears isActive or parkArea.succeed in the default-mode branch, so
             // this call depends on the base MissionComplete to stop it from repeating on later
             // frames.
             MissionComplete();

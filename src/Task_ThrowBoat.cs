@@ -45,7 +45,7 @@ public class Task_ThrowBoat: MissionNode
 
     public override void MissionInit()
     {
-        if ((int)ModeInfo.GetSington().nowModeType == 0)
+        if (ModeInfo.GetSington().nowModeType == ModeTypes.LevelMode)
         {
             base.MissionInit();
             goodNumber = 1;

@@ -38,7 +38,7 @@ public class Task_ThrowGoods : MissionNode
 
     public override void MissionInit ()
 	{
-        if ((int)ModeInfo.GetSington().nowModeType == 0)
+        if (ModeInfo.GetSington().nowModeType == ModeTypes.LevelMode)
         {
             base.MissionInit();
             // Random.Range with ints excludes the top value: 1 to 4 goods and 1 to 4 waiting
