@@ -73,7 +73,7 @@ public class EasyPrefabNode : MonoBehaviour
 
                 // Spawning at the pivot's world pose puts the object where its local values place
                 // it under the target parent.
-                node = UnityEngine.Object.Instantiate(this.nodeList[i].prefab, assetTargetPivot.position, assetTargetPivot.rotation) as GameObject;
+                node = UnityEngine.Object.Instantiate(this.nodeList[i].prefab, assetTargetPivot.position, assetTargetPivot.rotation);
                 node.transform.parent = targetList[depth];
                 node.transform.localScale = assetTargetPivot.localScale;
             }

@@ -299,7 +299,7 @@ public class Helicopter : MonoBehaviour {
     public void StartDestory()
     {
         state = HelicoperState.Destroying;
-        var newFire = (GameObject)Instantiate(fireEffct, center.position, center.rotation);
+        var newFire = Instantiate(fireEffct, center.position, center.rotation);
         newFire.transform.parent = center;
         // SetDestory follows two seconds later.
         Invoke("SetDestory", 2);
@@ -318,7 +318,7 @@ public class Helicopter : MonoBehaviour {
             OnDestroy();
         for (int i = 0; i < breakBodys.Length; ++i)
         {
-            GameObject tempPart = (GameObject)Instantiate(breakBodys[i], breakBodys[i].transform.position, breakBodys[i].transform.rotation);
+            GameObject tempPart = Instantiate(breakBodys[i], breakBodys[i].transform.position, breakBodys[i].transform.rotation);
             tempPart.AddComponent<Rigidbody>();
             tempPart.GetComponent<Rigidbody>().mass = 2000;
             tempPart.AddComponent<MeshCollider>().convex = true;

@@ -13,7 +13,7 @@ public class LevelEffects : MonoBehaviour {
 	  // Use this for initialization
 	public void Awake () {
 		// Colour captured at start so Anim2 can restore it after fading.
-		oldColor= (this.GetComponent<Image>() as Image).color;
+		oldColor= this.GetComponent<Image>().color;
 		
 		}
 	

@@ -66,11 +66,10 @@ public class OiShowlPanel : MonoBehaviour {
         {
             if (oilTipObj == null)
             {
-                string oilObjstring = "OilTip";
-                GameObject og = Resources.Load(oilObjstring) as GameObject;
+                GameObject og = Resources.Load("OilTip") as GameObject;
                 // The prefab's local scale, anchor and rotation are copied back after parenting,
                 // because SetParent without worldPositionStays=false keeps the world transform.
-                oilTipObj = (GameObject)Instantiate(og);
+                oilTipObj = Instantiate(og);
 
                 if (button != null)
                 {
@@ -113,7 +112,7 @@ public class OiShowlPanel : MonoBehaviour {
         // The refill canvas is created 0.1 s after the notification rather than right away.
         DOVirtual.DelayedCall(0.1f, delegate
         {
-            GameObject _g = (GameObject)Instantiate(Resources.Load("OilAddCanvas"));
+            Instantiate(Resources.Load("OilAddCanvas"));
         });
 
     }

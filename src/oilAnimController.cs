@@ -39,14 +39,14 @@ public class oilAnimController : MonoBehaviour {
 			// hasBox1 clears after 4 s, which is shorter than one full 11 s cycle, so each cycle
 			// spawns one box.
 			if (!hasBox1) {
-				var box1 = Instantiate (boxPrefab, boxPosition1.position, Quaternion.identity) as GameObject;
+				var box1 = Instantiate (boxPrefab, boxPosition1.position, Quaternion.identity);
 				box1.transform.SetParent (boxPosition1);
 				hasBox1 = true;
 				Destroy (box1, boxClear1);
 				// The second box appears just after the first is destroyed, so the two never exist
 				// together.
 				DOVirtual.DelayedCall (boxClear1 + 0.1f, () => {
-					var box2 = Instantiate (boxPrefab, boxPosition2.position, Quaternion.identity) as GameObject;
+					var box2 = Instantiate (boxPrefab, boxPosition2.position, Quaternion.identity);
 					Destroy (box2, boxClear2);
 					
 				});

@@ -442,25 +442,25 @@ namespace GameDataEditor
 			// Each current field value is passed as the fallback, so a key with no saved value
 			// keeps what LoadFromDict read. On a fresh object with no saved data, the fields keep
 			// their type defaults: false, 0 and null.
-			_isunlock = (bool)GDEDataManager.GetBool(_key + "_" + isunlockKey, _isunlock);
-			_nowLanLevel = (int)GDEDataManager.GetInt(_key + "_" + nowLanLevelKey, _nowLanLevel);
-			_maxLevel = (int)GDEDataManager.GetInt(_key + "_" + maxLevelKey, _maxLevel);
-			_nowLevel = (int)GDEDataManager.GetInt(_key + "_" + nowLevelKey, _nowLevel);
-			_age = (int)GDEDataManager.GetInt(_key + "_" + ageKey, _age);
-			_speed = (float)GDEDataManager.GetFloat(_key + "_" + speedKey, _speed);
-			_handl = (float)GDEDataManager.GetFloat(_key + "_" + handlKey, _handl);
-			_speedAdd = (float)GDEDataManager.GetFloat(_key + "_" + speedAddKey, _speedAdd);
-			_handlAdd = (float)GDEDataManager.GetFloat(_key + "_" + handlAddKey, _handlAdd);
-			_scoreAd = (float)GDEDataManager.GetFloat(_key + "_" + scoreAdKey, _scoreAd);
-			_icon = (string)GDEDataManager.GetString(_key + "_" + iconKey, _icon);
-			_toshow = (string)GDEDataManager.GetString(_key + "_" + toshowKey, _toshow);
-			_playerName = (string)GDEDataManager.GetString(_key + "_" + playerNameKey, _playerName);
-			_sex = (string)GDEDataManager.GetString(_key + "_" + sexKey, _sex);
-			_comefrom = (string)GDEDataManager.GetString(_key + "_" + comefromKey, _comefrom);
-			_headimage = (string)GDEDataManager.GetString(_key + "_" + headimageKey, _headimage);
+			_isunlock = GDEDataManager.GetBool(_key + "_" + isunlockKey, _isunlock);
+			_nowLanLevel = GDEDataManager.GetInt(_key + "_" + nowLanLevelKey, _nowLanLevel);
+			_maxLevel = GDEDataManager.GetInt(_key + "_" + maxLevelKey, _maxLevel);
+			_nowLevel = GDEDataManager.GetInt(_key + "_" + nowLevelKey, _nowLevel);
+			_age = GDEDataManager.GetInt(_key + "_" + ageKey, _age);
+			_speed = GDEDataManager.GetFloat(_key + "_" + speedKey, _speed);
+			_handl = GDEDataManager.GetFloat(_key + "_" + handlKey, _handl);
+			_speedAdd = GDEDataManager.GetFloat(_key + "_" + speedAddKey, _speedAdd);
+			_handlAdd = GDEDataManager.GetFloat(_key + "_" + handlAddKey, _handlAdd);
+			_scoreAd = GDEDataManager.GetFloat(_key + "_" + scoreAdKey, _scoreAd);
+			_icon = GDEDataManager.GetString(_key + "_" + iconKey, _icon);
+			_toshow = GDEDataManager.GetString(_key + "_" + toshowKey, _toshow);
+			_playerName = GDEDataManager.GetString(_key + "_" + playerNameKey, _playerName);
+			_sex = GDEDataManager.GetString(_key + "_" + sexKey, _sex);
+			_comefrom = GDEDataManager.GetString(_key + "_" + comefromKey, _comefrom);
+			_headimage = GDEDataManager.GetString(_key + "_" + headimageKey, _headimage);
 			// Saved custom items and lists replace the defaults whole, and the fields then point
 			// to whatever object GetCustom returns.
-			_unLockItem = (GDEUnLockItemData)GDEDataManager.GetCustom<GDEUnLockItemData>(_key + "_" + unLockItemKey, _unLockItem);
+			_unLockItem = GDEDataManager.GetCustom<GDEUnLockItemData>(_key + "_" + unLockItemKey, _unLockItem);
 			_upgradeItem = GDEDataManager.GetCustom<GDEUnLockItemData>(_key + "_" + upgradeItemKey, _upgradeItem);
 			_nowpaint = GDEDataManager.GetCustom<GDEItemData>(_key + "_" + nowpaintKey, _nowpaint);
 			_nowwheel = GDEDataManager.GetCustom<GDEItemData>(_key + "_" + nowwheelKey, _nowwheel);
@@ -635,7 +635,7 @@ namespace GameDataEditor
 			GDEDataManager.DataDictionary.TryGetCustom<GDEUnLockItemData>(customKey, out _unLockItem);
 			// Assigning through the property rather than the field saves the item again whenever
 			// GetCustom returns a different object than the default one.
-			unLockItem = (GDEUnLockItemData)GDEDataManager.GetCustom<GDEUnLockItemData>(_key + "_" + unLockItemKey, _unLockItem);
+			unLockItem = GDEDataManager.GetCustom<GDEUnLockItemData>(_key + "_" + unLockItemKey, _unLockItem);
 			// Resets the item's own stored values too, not only this car's link to it.
 			unLockItem.ResetAll();
 		}		
