@@ -153,15 +153,15 @@ public class CurvySetTool : MonoBehaviour
 
         else
         {
-            for (int padding = 0; padding < copiedListCurvy.Count; padding++)
+            for (int i = 0; i < copiedListCurvy.Count; i++)
             {
-                for (int j = 0; j < copiedListCurvy[padding].ControlPointCount; j++)
+                for (int j = 0; j < copiedListCurvy[i].ControlPointCount; j++)
                 {
                     Minusy.y = offsetToGround;
                     Plusy.y = upAdd;
-                    if (Physics.Raycast(copiedListCurvy[padding].ControlPoints[j].transform.position + Plusy, -Vector3.up, out hits, distanceDetach, layers))
+                    if (Physics.Raycast(copiedListCurvy[i].ControlPoints[j].transform.position + Plusy, -Vector3.up, out hits, distanceDetach, layers))
                     {
-                        copiedListCurvy[padding].ControlPoints[j].gameObject.transform.position = hits.point + Minusy;
+                        copiedListCurvy[i].ControlPoints[j].gameObject.transform.position = hits.point + Minusy;
                     }
                 }
             }

@@ -79,7 +79,7 @@ public class CurvySplineFenceMaker : CurvySplineMeshMaker
         Vector3[] normals = new Vector3[sourceVerticles.Length];
         Vector3 normal = new Vector3(0, 1, 0);
 
-        Vector3 diff = Vector2.zero;
+        Vector3 diff = Vector3.zero;
         float deltaX = 0;
 
         for (int i = 0; i < sourceVerticles.Length; i++)
