@@ -39,8 +39,7 @@ public class Main
         return data;
     }
 
-    // Adds to the user's saved coins. What the two flags chose (feedback around the payment) is not
-    // in the code we have; the coins are added either way.
+    // Adds to the user's saved coins; the two flags change nothing here.
     public static void EarnMoney(int coin, bool flagA, bool flagB)
     {
         GDEUserDataData user = Sington().GetUserData();
